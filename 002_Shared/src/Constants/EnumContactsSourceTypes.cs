@@ -1,0 +1,15 @@
+namespace Shared.Constants
+{
+    /// <summary>
+    /// The Description texts serve as option labels via EnumUtlity.GetAllTexts.
+    /// </summary>
+    public enum EnumContactsSourceTypes
+    {
+        [Description("Gmail account only")]
+        GmailAccountOnly = 0,
+        [Description("Outlook only")]
+        OutlookOnly = 1,
+        [Description("Both Gmail accounts and Outlook")]
+        BothGmailAndOutlook = 2
+    }
+}
