@@ -1,8 +1,10 @@
 using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
+using Addin.Common.Configuration;
 using Extensibility;
 using Outlook4Gmail.Communication;
+using Outlook4Gmail.Factories.Outlook;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using Office = Microsoft.Office.Core;
 
@@ -13,6 +15,8 @@ namespace Outlook4Gmail.Connect
     {
         private Outlook.PropertyPages m_olPropertyPages;
         private Outlook.Application m_olApplication;
+        // Kept in a field, so that its Click keeps coming.
+        private Office.CommandBarButton m_toolBarButton;
 
         public ol4gm()
         {
@@ -24,6 +28,25 @@ namespace Outlook4Gmail.Connect
         private void toolBarButton_Click(Office.CommandBarButton Ctrl, ref bool CancelDefault)
         {
             SyncManager.SyncContacts();
+        }
+
+        public void OnConnection(object Application, ext_ConnectMode ConnectMode, object AddInInst, ref Array custom)
+        {
+            m_olApplication = (Outlook.Application)Application;
+            OutlookFactory.Application = m_olApplication;
+            m_olApplication.OptionsPagesAdd += AddOwnPropertyPage;
+            m_olApplication.Quit += Application_Quit;
+
+            // Loads the settings; an existing settings file also starts real-time handling.
+            var settings = Settings.Instance;
+
+            m_toolBarButton = m_olApplication.ActiveExplorer().CommandBars["Standard"].Controls.Add(Office.MsoControlType.msoControlButton, Temporary: true);
+            m_toolBarButton.Caption = "sync";
+            m_toolBarButton.Click += toolBarButton_Click;
+        }
+
+        public void OnDisconnection(ext_DisconnectMode RemoveMode, ref Array custom)
+        {
         }
 
         public void OnAddInsUpdate(ref Array custom)

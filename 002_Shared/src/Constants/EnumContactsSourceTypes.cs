@@ -10,6 +10,8 @@ namespace Shared.Constants
         [Description("Outlook only")]
         OutlookOnly = 1,
         [Description("Both Gmail accounts and Outlook")]
-        BothGmailAndOutlook = 2
+        BothGmailAndOutlook = 2,
+        // One contact pushed on its own; no Description, so no option lists it.
+        SingleContact = 3
     }
 }

@@ -25,7 +25,7 @@ namespace Addin.Common.Configuration
         private static Settings instance;
         private ListWithEvents<GmailAccount> gmailCredentials = new ListWithEvents<GmailAccount>();
         private EnumContactsSourceTypes sourceType;
-        private EnumConflictTypes conflictType = EnumConflictTypes.NoSyncModifiedData;
+        private EnumConflictTypes conflictType = EnumConflictTypes.LeaveOutlook;
         private bool isRealTimeUpdate;
         private bool showDeleteContacts = true;
         private bool deleteContactsResult = true;

@@ -2,14 +2,11 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Addin.Common.Core;
-using Addin.Common.SettingsProviders;
 using Shared.Constants;
 using Addin.Common.Configuration;
-using Addin.Common.Windows.Windows;
 using Addin.Common.Dialogs;
 using Microsoft.Office.Tools.Ribbon;
 using Outlook4Gmail.Communication;
-using Factory.Outlook.Managers;
 using System.Collections.Generic;
 using Outlook4Gmail.Factories.DialogsAndControls;
 using Shared.Core;
@@ -435,30 +432,30 @@ namespace Addin.Common.Managers
             Settings.Instance.SourceType = selectedSourceType;
             switch (Settings.Instance.SourceType)
             {
-                // Device source: real-time update is forced off and the conflict rule is locked to
-                // OverrideOutlook.
-                case EnumContactsSourceTypes.Device:
+                // Gmail account only: real-time update is forced off and the conflict rule is
+                // locked to ReplaceOutlook.
+                case EnumContactsSourceTypes.GmailAccountOnly:
                     Settings.Instance.IsRealTimeUpdate = false;
-                    Settings.Instance.ConflictType = EnumConflictTypes.OverrideOutlook;
-                    setConflictsValue((int)EnumConflictTypes.OverrideOutlook);
+                    Settings.Instance.ConflictType = EnumConflictTypes.ReplaceOutlook;
+                    setConflictsValue((int)EnumConflictTypes.ReplaceOutlook);
                     setConflictsState(false);
                     setRealtimeState(false, false);
                     break;
-                // Google source: the conflict rule is locked to OverrideDevice, and real-time
-                // stays available with its current value.
-                case EnumContactsSourceTypes.Google:
-                    Settings.Instance.ConflictType = EnumConflictTypes.OverrideDevice;
-                    setConflictsValue((int)EnumConflictTypes.OverrideDevice);
+                // Outlook only: the conflict rule is locked to LeaveOutlook, and real-time stays
+                // available with its current value.
+                case EnumContactsSourceTypes.OutlookOnly:
+                    Settings.Instance.ConflictType = EnumConflictTypes.LeaveOutlook;
+                    setConflictsValue((int)EnumConflictTypes.LeaveOutlook);
                     setConflictsState(false);
                     setRealtimeState(true, Settings.Instance.IsRealTimeUpdate);
                     break;
-                case EnumContactsSourceTypes.Both:
+                case EnumContactsSourceTypes.BothGmailAndOutlook:
                     // The conflict rule is reset only when the user actually switches to Both.
                     // Refreshing or reopening with Both keeps the user's stored choice.
                     if (isSourceChanged)
                     {
-                        Settings.Instance.ConflictType = EnumConflictTypes.OverrideOlderVersion;
-                        setConflictsValue((int)EnumConflictTypes.OverrideOlderVersion);
+                        Settings.Instance.ConflictType = EnumConflictTypes.SaveUpdates;
+                        setConflictsValue((int)EnumConflictTypes.SaveUpdates);
                     }
                     setConflictsState(true);
                     setRealtimeState(true, Settings.Instance.IsRealTimeUpdate);

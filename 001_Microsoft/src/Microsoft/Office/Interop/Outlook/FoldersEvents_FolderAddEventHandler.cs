@@ -5,6 +5,5 @@ namespace Microsoft.Office.Interop.Outlook
     /// <summary>
     /// The event handler for the Folders.FolderAdd event.
     /// </summary>
-    [global::System.Runtime.InteropServices.TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.FoldersEvents_FolderAddEventHandler")]
     public delegate void FoldersEvents_FolderAddEventHandler([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.Interface)] [global::System.Runtime.InteropServices.In] global::Microsoft.Office.Interop.Outlook.MAPIFolder Folder);
 }

@@ -10,14 +10,13 @@ namespace Microsoft.Office.Interop.Outlook
     /// </summary>
     /// 
     [global::System.Runtime.InteropServices.ComImport]
-    [global::System.Runtime.InteropServices.TypeIdentifier]
     [global::System.Runtime.InteropServices.Guid("00063006-0000-0000-C000-000000000046")]
     public interface MAPIFolder
     {
 
         /// <summary>
-        /// Only the members the add-in uses are declared. TypeIdentifier and the Guid let the
-        /// runtime match this interface to the host's type.
+        /// Only the members the add-in uses are declared. The Guid lets the runtime match this
+        /// interface to the host's type.
         /// </summary>
         string EntryID
         {

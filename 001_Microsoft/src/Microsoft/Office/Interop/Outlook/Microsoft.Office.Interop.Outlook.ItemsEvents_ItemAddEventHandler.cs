@@ -5,6 +5,5 @@ namespace Microsoft.Office.Interop.Outlook
     /// <summary>
     /// The event handler for the Items.ItemAdd event.
     /// </summary>
-    [global::System.Runtime.InteropServices.TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.ItemsEvents_ItemAddEventHandler")]
     public delegate void ItemsEvents_ItemAddEventHandler([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.IDispatch)] [global::System.Runtime.InteropServices.In] object Item);
 }

@@ -10,7 +10,6 @@ namespace Microsoft.Office.Interop.Outlook
 	/// </summary>
 	///
 	[global::System.Runtime.InteropServices.ComImport]
-	[global::System.Runtime.InteropServices.TypeIdentifier]
 	[global::System.Runtime.InteropServices.Guid("00063001-0000-0000-C000-000000000046")]
 	public interface _Application
 	{
@@ -29,6 +28,17 @@ namespace Microsoft.Office.Interop.Outlook
 		[DispId(272)]
 		[return: MarshalAs(UnmanagedType.Interface)]
 		NameSpace GetNamespace([In][MarshalAs(UnmanagedType.BStr)] string Type);
+
+		[DispId(273)]
+		[return: MarshalAs(UnmanagedType.Interface)]
+		Explorer ActiveExplorer();
+
+		string Version
+		{
+			[DispId(278)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
 	}
 
 }
