@@ -56,7 +56,18 @@ namespace OutlookStandIn
             Controls.Add(folderTree);
             Controls.Add(actions);
             Controls.Add(toolStrip);
-            FormClosing += (s, e) => app.RaiseQuit();
+            FormClosing += (s, e) =>
+            {
+                // The host closes even when an add-in's Quit handler fails.
+                try
+                {
+                    app.RaiseQuit();
+                }
+                catch (Exception ex)
+                {
+                    Program.ReportAddinError(ex);
+                }
+            };
         }
 
         private HostFolder SelectedFolder
@@ -74,8 +85,15 @@ namespace OutlookStandIn
             var button = new Button { Text = text, AutoSize = true };
             button.Click += (s, e) =>
             {
-                action();
-                ShowContacts();
+                // The list shows the change even when an add-in's handler of it fails.
+                try
+                {
+                    action();
+                }
+                finally
+                {
+                    ShowContacts();
+                }
             };
             parent.Controls.Add(button);
         }
@@ -124,18 +142,21 @@ namespace OutlookStandIn
     {
         public static HostFolder Pick(HostFolder root)
         {
-            using (var dialog = new Form { Text = "Select Folder", Size = new System.Drawing.Size(300, 340), StartPosition = FormStartPosition.CenterParent })
+            using (var dialog = new Form { Text = "Select Folder", Size = new System.Drawing.Size(300, 340), StartPosition = FormStartPosition.CenterScreen })
             {
                 var tree = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
                 tree.Nodes.Add(AddNodes(root));
                 tree.ExpandAll();
+                // Kept as it is selected: the tree loses its selection when the dialog closes.
+                HostFolder picked = root;
+                tree.AfterSelect += (s, e) => picked = (HostFolder)e.Node.Tag;
                 tree.SelectedNode = tree.Nodes[0];
                 var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
                 buttons.Controls.Add(new Button { Text = "Cancel", DialogResult = DialogResult.Cancel });
                 buttons.Controls.Add(new Button { Text = "OK", DialogResult = DialogResult.OK });
                 dialog.Controls.Add(tree);
                 dialog.Controls.Add(buttons);
-                return dialog.ShowDialog() == DialogResult.OK ? (HostFolder)tree.SelectedNode.Tag : null;
+                return dialog.ShowDialog() == DialogResult.OK ? picked : null;
             }
         }
 

@@ -13,7 +13,7 @@ namespace OutlookStandIn
         static void Main(string[] args)
         {
             // The host keeps running when an add-in's handler fails, and reports it here.
-            Application.ThreadException += (s, e) => Console.Error.WriteLine("Add-in error: " + e.Exception);
+            Application.ThreadException += (s, e) => ReportAddinError(e.Exception);
 
             var host = new HostApplication(args.Length > 0 ? args[0] : "Outlook");
             IDTExtensibility2 addin = new ol4gm();
@@ -25,6 +25,11 @@ namespace OutlookStandIn
 
             addin.OnBeginShutdown(ref custom);
             addin.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+        }
+
+        public static void ReportAddinError(Exception e)
+        {
+            Console.Error.WriteLine("Add-in error: " + e);
         }
     }
 }
