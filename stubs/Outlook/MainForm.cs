@@ -119,11 +119,8 @@ namespace OutlookStandIn
                     tab.Controls.Add((Control)page.Value);
                     tabs.TabPages.Add(tab);
                 }
-                var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
-                buttons.Controls.Add(new Button { Text = "Cancel", DialogResult = DialogResult.Cancel });
-                buttons.Controls.Add(new Button { Text = "OK", DialogResult = DialogResult.OK });
                 dialog.Controls.Add(tabs);
-                dialog.Controls.Add(buttons);
+                dialog.Controls.Add(PickFolderDialog.OkCancelButtons());
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
                     foreach (KeyValuePair<string, object> page in pages.Pages)
@@ -151,13 +148,18 @@ namespace OutlookStandIn
                 HostFolder picked = root;
                 tree.AfterSelect += (s, e) => picked = (HostFolder)e.Node.Tag;
                 tree.SelectedNode = tree.Nodes[0];
-                var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
-                buttons.Controls.Add(new Button { Text = "Cancel", DialogResult = DialogResult.Cancel });
-                buttons.Controls.Add(new Button { Text = "OK", DialogResult = DialogResult.OK });
                 dialog.Controls.Add(tree);
-                dialog.Controls.Add(buttons);
+                dialog.Controls.Add(PickFolderDialog.OkCancelButtons());
                 return dialog.ShowDialog() == DialogResult.OK ? picked : null;
             }
+        }
+
+        public static FlowLayoutPanel OkCancelButtons()
+        {
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
+            buttons.Controls.Add(new Button { Text = "Cancel", DialogResult = DialogResult.Cancel });
+            buttons.Controls.Add(new Button { Text = "OK", DialogResult = DialogResult.OK });
+            return buttons;
         }
 
         private static TreeNode AddNodes(HostFolder folder)
