@@ -41,6 +41,17 @@ namespace Outlook4Gmail.Tests
         }
 
         /// <summary>
+        /// A change or call that is sent reaches SyncManager, which under Mono stops at the helper's mutex;
+        /// one that is not sent raises nothing.
+        /// </summary>
+        public static bool IsSent(Action change)
+        {
+            Exception e = Record.Exception(change);
+            Assert.True(e == null || e.StackTrace.Contains("Outlook4Gmail.Communication.SyncManager"), e == null ? null : e.ToString());
+            return e != null;
+        }
+
+        /// <summary>
         /// Drops the loaded settings, so that Settings.Instance reads the file again.
         /// </summary>
         public static void ReloadSettings()
