@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Addin.Common.Configuration;
 using Addin.Common.Managers;
@@ -83,6 +85,45 @@ namespace Outlook4Gmail.Tests
 
             list.OnAccountChanged(list, new AccountsList.EditedAccountArgs { account = "b@example.com", deleted = true });
             Assert.Empty(Settings.Instance.GmailCredentials);
+
+            // A new account that comes with its password stores it encrypted too.
+            list.OnAccountChanged(list, new AccountsList.EditedAccountArgs { account = "c@example.com", newPassword = "secret", newPasswordSet = true });
+            Assert.Equal("secret", CryptographyManager.Decrypt(Assert.Single(Settings.Instance.GmailCredentials).Password));
+        }
+
+        [Fact]
+        public void ScrollingWhileANewAccountIsEditedDropsItsRow()
+        {
+            TestHost.ResetSettings();
+            using (var form = new Form())
+            {
+                var accounts = new GoogleAccounts();
+                form.Controls.Add(accounts);
+                AddinActionsManager.Instance.SetupAccountsControl(accounts);
+                form.Show();
+                var list = accounts.AccountsList;
+
+                list.AddAndEditNewItem();
+                // WM_VSCROLL, as the list's scroll bar sends it.
+                typeof(AccountsList).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(list, new object[] { Message.Create(list.Handle, 0x115, IntPtr.Zero, IntPtr.Zero) });
+
+                Assert.Empty(list.Items);
+            }
+        }
+
+        [Fact]
+        public void AMalformedSettingsFileFailsItsLoadButNotTheSavesAfterIt()
+        {
+            TestHost.ResetSettings();
+            File.WriteAllText(Settings.GetFullPathForFile("Settings.xml"), "<Settings><SourceType>");
+            TestHost.ReloadSettings();
+            Assert.Throws<InvalidOperationException>(() => Settings.Instance);
+
+            TestHost.ResetSettings();
+            Settings.Instance.FilterContactsByPhone = false;
+            TestHost.ReloadSettings();
+            Assert.False(Settings.Instance.FilterContactsByPhone);
         }
 
         [Fact]

@@ -151,7 +151,7 @@ namespace Outlook4Gmail.Communication
                     if (e.Percent == 100 || e.Percent == -1)
                         RealTimeEventsHandler.EnableRealtimeHandling(Addin.Common.Configuration.Settings.Instance.IsRealTimeUpdate);
                 });
-                syncMgr.DoPipeCallWithReturnValue(() =>
+                var result = syncMgr.DoPipeCallWithReturnValue(() =>
                                                       {
                                                           RealTimeEventsHandler.EnableRealtimeHandling(false);
                                                           // The helper may change the delete-prompt values by
@@ -160,6 +160,9 @@ namespace Outlook4Gmail.Communication
                                                           var retVal = syncMgr.Pipe.SyncContacts(credentials, Addin.Common.Configuration.Settings.GetSyncSettings(), ref showDeleteContacts, ref deleteContactsResult);
                                                           return retVal;
                                                       });
+                // A call that fails in the pipe brings no 100 or -1, so an error puts the setting back here.
+                if (result.HasError)
+                    RealTimeEventsHandler.EnableRealtimeHandling(Addin.Common.Configuration.Settings.Instance.IsRealTimeUpdate);
 				Addin.Common.Configuration.Settings.Instance.ShowDeleteContacts = showDeleteContacts;
 				Addin.Common.Configuration.Settings.Instance.DeleteContactsResult = deleteContactsResult;
 
@@ -309,12 +312,14 @@ namespace Outlook4Gmail.Communication
                         RealTimeEventsHandler.EnableRealtimeHandling(Addin.Common.Configuration.Settings.Instance.IsRealTimeUpdate);
                     }
                 });
-                return syncMgr.DoPipeCallWithReturnValue(() =>
+                result = syncMgr.DoPipeCallWithReturnValue(() =>
 															 {
 																 RealTimeEventsHandler.EnableRealtimeHandling(false);
 																 result = syncMgr.Pipe.RestoreContacts(dlg.FileName, account.Folder, Addin.Common.Configuration.Settings.GetSyncSettings());
 																 return result;
 															 });
+                if (result.HasError)
+                    RealTimeEventsHandler.EnableRealtimeHandling(Addin.Common.Configuration.Settings.Instance.IsRealTimeUpdate);
             }
             return result;
         }

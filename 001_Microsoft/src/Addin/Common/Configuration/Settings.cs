@@ -187,9 +187,10 @@ namespace Addin.Common.Configuration
                         new System.Xml.Serialization.XmlSerializer(typeof(Settings));
 
                     // StreamWriter replaces the existing file rather than appending to it.
-                    TextWriter file = new StreamWriter(SettingsFilePath);
-                    writer.Serialize(file, this);
-                    file.Close();
+                    using (TextWriter file = new StreamWriter(SettingsFilePath))
+                    {
+                        writer.Serialize(file, this);
+                    }
                 }
             }
         }
@@ -197,8 +198,8 @@ namespace Addin.Common.Configuration
         // Load data from file
         private static Settings LoadFromFile()
         {
-            // Set before the lock so that setters fired by Deserialize see it. It is cleared only
-            // after the whole object is read.
+            // Set before the lock so that setters fired by Deserialize see it. It is cleared once
+            // the whole object is read, or the read has failed.
             isLoading = true;
             Settings settings = null;
 
@@ -215,13 +216,19 @@ namespace Addin.Common.Configuration
                     DtdProcessing = DtdProcessing.Prohibit,
                     XmlResolver = null
                 };
-                using (XmlReader xmlReader = XmlReader.Create(file, readerSettings))
+                try
                 {
-                    settings = (Settings)reader.Deserialize(xmlReader);
+                    using (XmlReader xmlReader = XmlReader.Create(file, readerSettings))
+                    {
+                        settings = (Settings)reader.Deserialize(xmlReader);
+                    }
                 }
-                file.Close();
+                finally
+                {
+                    file.Close();
 
-                isLoading = false;
+                    isLoading = false;
+                }
             }
             return settings;
         }

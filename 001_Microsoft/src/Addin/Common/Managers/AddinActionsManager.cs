@@ -505,11 +505,11 @@ namespace Addin.Common.Managers
                  var foundAccount = settings.GmailCredentials.FirstOrDefault(x => x.Username.ToLower() == e.account.ToLower());
                  if (foundAccount == null)
                  {
-                     // A name that is not yet known creates a new, disabled account, with a null
-                     // password stored as empty. Blank names are ignored.
+                     // A name that is not yet known creates a new, disabled account, with its
+                     // password encrypted and a null one stored as empty. Blank names are ignored.
                      if (!string.IsNullOrWhiteSpace(e.account))
                      {
-                         settings.GmailCredentials.Add(new GmailAccount(e.account, e.newPassword ?? string.Empty, false) { Folder = e.newFolder });
+                         settings.GmailCredentials.Add(new GmailAccount(e.account, CryptographyManager.Encrypt(e.newPassword) ?? string.Empty, false) { Folder = e.newFolder });
                      }
                  }
                  else // take found account and change the fields if necessary

@@ -468,12 +468,14 @@ namespace Outlook4Gmail.Factories.DialogsAndControls
 		protected override void WndProc(ref System.Windows.Forms.Message msg)
 		{
 			// 0x115 and 0x114 are WM_VSCROLL and WM_HSCROLL; scrolling would leave the edit box
-			// out of place, so the edit is dropped.
+			// out of place, so the edit is dropped, and a row added for a new account with it.
 			if (msg.Msg == 0x115 || msg.Msg == 0x114)
 			{
 				if (IsEditing)
 				{
 					IsEditing = false;
+					if (mAddingNew)
+						DeleteItem(mEditedItem);
 					mEditedItem = -1;
 					label.Hide();
 				}
