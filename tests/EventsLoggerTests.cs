@@ -1,4 +1,7 @@
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using Addin.Common.Configuration;
 using Addin.Common.Core;
 using Xunit;
 
@@ -22,6 +25,19 @@ namespace Outlook4Gmail.Tests
             Assert.EndsWith("Sync started", sessions[0].Lines[0]);
             Assert.EndsWith("Sync done", sessions[0].Lines[1]);
             Assert.EndsWith("Backup started", Assert.Single(sessions[1].Lines));
+        }
+
+        [Fact]
+        public void ACorruptLogFailsItsLoadButLeavesTheFileFreeForSaves()
+        {
+            TestHost.ResetSettings();
+            var logger = new EventsLogger();
+            File.WriteAllText(Settings.LogsFilePath, "not a log");
+            Assert.Throws<SerializationException>(() => new EventsLogger());
+
+            logger.AddEvent("first", "Sync started");
+
+            Assert.Single(new EventsLogger().LogSessions);
         }
     }
 }

@@ -23,11 +23,11 @@ namespace Shared.Core
             {
                 // FileMode.Create truncates any existing file, replacing the whole state on every
                 // save.
-                System.IO.FileStream stream = new System.IO.FileStream(filePath, System.IO.FileMode.Create);
-
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                formatter.Serialize(stream, GetObjectForSerialization());
-                stream.Close();
+                using (System.IO.FileStream stream = new System.IO.FileStream(filePath, System.IO.FileMode.Create))
+                {
+                    System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    formatter.Serialize(stream, GetObjectForSerialization());
+                }
             }
         }
 
@@ -42,12 +42,13 @@ namespace Shared.Core
 
                 if (System.IO.File.Exists(filePath))
                 {
-                    System.IO.FileStream stream = new System.IO.FileStream(filePath, System.IO.FileMode.Open);
-                    if (stream.Length > 0)
+                    using (System.IO.FileStream stream = new System.IO.FileStream(filePath, System.IO.FileMode.Open))
                     {
-                        SetObjectAfterDeserialization(formatter.Deserialize(stream));
+                        if (stream.Length > 0)
+                        {
+                            SetObjectAfterDeserialization(formatter.Deserialize(stream));
+                        }
                     }
-                    stream.Close();
                 }
             }
         }

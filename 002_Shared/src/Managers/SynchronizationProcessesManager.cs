@@ -49,8 +49,10 @@ namespace Shared.Managers
                     catch (AbandonedMutexException)
                     {
                         // The mutex was abandoned in another process,
-                        // it still gets acquired
+                        // it still gets acquired, so the action runs
                         hasHandle = true;
+                        action();
+                        result = true;
                     }
                 }
                 finally
@@ -93,8 +95,10 @@ namespace Shared.Managers
         /// </summary>
         public static void ResetEvent(string name)
         {
-            EventWaitHandle handle = new EventWaitHandle(false, EventResetMode.ManualReset, name);
-            handle.Reset();
+            using (EventWaitHandle handle = new EventWaitHandle(false, EventResetMode.ManualReset, name))
+            {
+                handle.Reset();
+            }
         }
 
         /// <summary>
@@ -102,8 +106,10 @@ namespace Shared.Managers
         /// </summary>
         public static bool CheckIfEventSignaled(string name)
         {
-            EventWaitHandle handle = new EventWaitHandle(false, EventResetMode.ManualReset, name);
-            return handle.WaitOne(0);
+            using (EventWaitHandle handle = new EventWaitHandle(false, EventResetMode.ManualReset, name))
+            {
+                return handle.WaitOne(0);
+            }
         }
 
         public static void FireEvent(string name)
@@ -117,8 +123,10 @@ namespace Shared.Managers
         /// </summary>
         public static void WaitForEvent(string name)
         {
-            EventWaitHandle handle = new EventWaitHandle(false, EventResetMode.ManualReset, name);
-            handle.WaitOne();
+            using (EventWaitHandle handle = new EventWaitHandle(false, EventResetMode.ManualReset, name))
+            {
+                handle.WaitOne();
+            }
         }
 
         #endregion
