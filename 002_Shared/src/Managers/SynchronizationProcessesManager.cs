@@ -112,6 +112,10 @@ namespace Shared.Managers
             }
         }
 
+        /// <summary>
+        /// The handle stays open: it keeps the signaled event alive for a waiter that opens it
+        /// only later, as the add-in does with the helper's started event.
+        /// </summary>
         public static void FireEvent(string name)
         {
             EventWaitHandle handle = new EventWaitHandle(false, EventResetMode.ManualReset, name);
