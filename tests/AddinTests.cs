@@ -58,8 +58,8 @@ namespace Outlook4Gmail.Tests
         [Fact]
         public void ComboTextsStandInValueOrderAndLeaveSingleContactOut()
         {
-            Assert.Equal(new[] { 0, 1, 2 }, EnumUtlity.GetAllTexts<EnumContactsSourceTypes>().Keys.ToArray());
-            Assert.Equal(new[] { 0, 1, 2 }, EnumUtlity.GetAllTexts<EnumConflictTypes>().Keys.ToArray());
+            Assert.Equal(new[] { 0, 1, 2 }, EnumUtility.GetAllTexts<EnumContactsSourceTypes>().Keys.ToArray());
+            Assert.Equal(new[] { 0, 1, 2 }, EnumUtility.GetAllTexts<EnumConflictTypes>().Keys.ToArray());
         }
     }
 }

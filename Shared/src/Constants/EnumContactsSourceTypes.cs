@@ -1,7 +1,7 @@
 namespace Shared.Constants
 {
     /// <summary>
-    /// The Description texts serve as option labels via EnumUtlity.GetAllTexts.
+    /// The Description texts serve as option labels via EnumUtility.GetAllTexts.
     /// </summary>
     public enum EnumContactsSourceTypes
     {

@@ -4,7 +4,7 @@ using System.Reflection;
 
 namespace Shared.Constants
 {
-    public class EnumUtlity
+    public class EnumUtility
     {
         /// <summary>
         /// Maps each enum value to its Description text; fields without the attribute are skipped,

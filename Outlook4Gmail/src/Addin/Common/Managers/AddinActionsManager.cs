@@ -78,7 +78,7 @@ namespace Addin.Common.Managers
                 if (!isUpdate)
                 {
                     comboBox.Items.Clear();
-                    foreach (var item in EnumUtlity.GetAllTexts(enumType))
+                    foreach (var item in EnumUtility.GetAllTexts(enumType))
                     {
                         var comboItem = createComboItem() as RibbonDropDownItem;
                         // Items that createComboItem does not return as RibbonDropDownItem are
@@ -107,7 +107,7 @@ namespace Addin.Common.Managers
                     {
                         // Unlike the ribbon branch, existing items are not cleared first, so each
                         // non-update call appends the full list again.
-                        foreach (var item in EnumUtlity.GetAllTexts(enumType))
+                        foreach (var item in EnumUtility.GetAllTexts(enumType))
                         {
                             comboBox.Items.Add(item.Value);
                         }
