@@ -63,9 +63,9 @@ namespace Addin.Common.Configuration
             {
                 // Reassigning the same list attaches no second handler. A different list gets its
                 // own save-on-change handler after it is stored.
-                bool isDefault = gmailCredentials.Equals(value);
+                bool isSameList = gmailCredentials.Equals(value);
                 SetProperty(ref gmailCredentials, value);
-                if (!isDefault)
+                if (!isSameList)
                     gmailCredentials.OnListChanged += (s, e) => SaveToFile();
             }
         }
