@@ -79,7 +79,7 @@ namespace Outlook4Gmail.Factories.DialogsAndControls
                     // the base text box.
                     if (m.WParam == ((IntPtr)0x000D) || m.WParam == ((IntPtr)0x0009) || m.WParam == ((IntPtr)0x001B))
                     {
-                        m.Result = ((IntPtr)(0));
+                        m.Result = IntPtr.Zero;
                         return;
                     }
                 }
