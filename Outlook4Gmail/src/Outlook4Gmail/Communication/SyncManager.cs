@@ -157,8 +157,7 @@ namespace Outlook4Gmail.Communication
                                                           // The helper may change the delete-prompt values by
                                                           // ref, so they are written back to settings after
                                                           // the call.
-                                                          var retVal = syncMgr.Pipe.SyncContacts(credentials, Addin.Common.Configuration.Settings.GetSyncSettings(), ref showDeleteContacts, ref deleteContactsResult);
-                                                          return retVal;
+                                                          return syncMgr.Pipe.SyncContacts(credentials, Addin.Common.Configuration.Settings.GetSyncSettings(), ref showDeleteContacts, ref deleteContactsResult);
                                                       });
                 // A call that fails in the pipe brings no 100 or -1, so an error puts the setting back here.
                 if (result.HasError)
@@ -252,7 +251,6 @@ namespace Outlook4Gmail.Communication
 
         public static ServiceReturnObject<bool> BackupContacts(Action backupFinishedCallback = null)
         {
-            Action backupFinishedLocalCallback = backupFinishedCallback;
             ServiceReturnObject<bool> result = new ServiceReturnObject<bool>();
             var account = Addin.Common.Configuration.Settings.Instance.GetActiveCredentials().FirstOrDefault();
             if (account == null)
@@ -274,12 +272,12 @@ namespace Outlook4Gmail.Communication
                     EventsLogger.Instance.AddEvent(sessionId, e.State);
                     if (e.Percent == 100 || e.Percent == -1)
                     {
-                        if (backupFinishedLocalCallback != null)
+                        if (backupFinishedCallback != null)
                         {
-                            backupFinishedLocalCallback();
+                            backupFinishedCallback();
                             // Cleared so the follow-up action runs only once, even if both 100 and
                             // -1 arrive.
-                            backupFinishedLocalCallback = null;
+                            backupFinishedCallback = null;
                         }
                     }
                 });
@@ -315,8 +313,7 @@ namespace Outlook4Gmail.Communication
                 result = syncMgr.DoPipeCallWithReturnValue(() =>
 															 {
 																 RealTimeEventsHandler.EnableRealtimeHandling(false);
-																 result = syncMgr.Pipe.RestoreContacts(dlg.FileName, account.Folder, Addin.Common.Configuration.Settings.GetSyncSettings());
-																 return result;
+																 return syncMgr.Pipe.RestoreContacts(dlg.FileName, account.Folder, Addin.Common.Configuration.Settings.GetSyncSettings());
 															 });
                 if (result.HasError)
                     RealTimeEventsHandler.EnableRealtimeHandling(Addin.Common.Configuration.Settings.Instance.IsRealTimeUpdate);

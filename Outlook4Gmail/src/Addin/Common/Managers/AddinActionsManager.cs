@@ -52,7 +52,6 @@ namespace Addin.Common.Managers
                     {
                         System.Diagnostics.ProcessStartInfo sInfo = new System.Diagnostics.ProcessStartInfo("IExplore.exe", sUrl);
                         System.Diagnostics.Process.Start(sInfo);
-                        sInfo = null;
                     }
                     catch (System.Exception)
                     {
