@@ -1,7 +1,4 @@
-using System.Collections.Generic;
 using System.ServiceModel;
-
-using Shared.Communication;
 
 namespace Shared.Communication
 {

@@ -3,7 +3,6 @@ namespace Microsoft.Office.Interop.Outlook
     using System;
     using System.Runtime.InteropServices;
     using System.Runtime.CompilerServices;
-    using Microsoft.Office.Interop.Outlook;
 
     /// <summary>
     /// MAPIFolder object represents a Microsoft Exchange public, shared, or private folder. 
