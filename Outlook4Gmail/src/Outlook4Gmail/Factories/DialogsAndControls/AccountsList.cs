@@ -41,11 +41,11 @@ namespace Outlook4Gmail.Factories.DialogsAndControls
 			public bool selected;
 		}
 
+		private int mEditedSubitem;
 		/// <summary>
 		/// Index of the row being edited or targeted by the context menu; -1 means none, and every
 		/// path that ends editing resets it to -1.
 		/// </summary>
-		private int mEditedSubitem;
 		private int mEditedItem;
 		private bool mIsPasswordEdited;
 		private bool IsEditing = false;
